@@ -1,0 +1,12 @@
+namespace quavoRa
+{
+    public class Eleccion
+    {
+        public Eleccion()
+        {
+        }
+
+        public int id { get; set; }
+        public string eleccion { get; set; }
+    }
+}
