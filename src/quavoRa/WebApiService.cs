@@ -11,7 +11,7 @@ namespace quavoRa
 {
 	public class WebApiService
 	{
-		private static string URL = "https://monitoring.example";
+		private static string URL = Environment.GetEnvironmentVariable ("QUAVORA_URL") ?? "https://monitoring.example";
 		private static string APIV = "V1";
 
 		public WebApiService ()
