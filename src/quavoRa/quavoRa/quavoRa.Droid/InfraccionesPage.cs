@@ -16,6 +16,7 @@ namespace quavoRa
 
         public InfraccionesPage()
         {
+            infraccionesListString.Clear();
 
             Title = "Violaciones a la ley";
 
