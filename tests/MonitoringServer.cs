@@ -15,6 +15,11 @@ namespace quavoRa.Tests
 		static readonly string reports = Path.Combine (Path.GetTempPath (), "quavoRa-reports-" + Phone.Port + ".jsonl");
 		static Process server;
 
+		static MonitoringServer ()
+		{
+			AppDomain.CurrentDomain.ProcessExit += (sender, e) => Stop ();
+		}
+
 		public static void Start ()
 		{
 			if (server != null)
@@ -29,7 +34,6 @@ namespace quavoRa.Tests
 				start.ArgumentList.Add (arg);
 			server = Process.Start (start);
 			server.BeginOutputReadLine ();
-			AppDomain.CurrentDomain.ProcessExit += (sender, e) => Stop ();
 			Phone.Until (() => {
 				try {
 					using var client = new TcpClient ("127.0.0.1", Phone.Port);
