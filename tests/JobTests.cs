@@ -42,13 +42,11 @@ namespace quavoRa.Tests
 			password.Text = MonitoringServer.Password;
 			Tap (login, "Iniciar Sesión");
 			Assert.IsType<FormPageMasterDetail> (Shown);
-			var form = Detail;
-			Until (() => Picker (form, "Elección").Items.Count == 2);
+			Loaded (Detail);
 
 			Assert.IsType<FormPageMasterDetail> (Launch ());
 			Assert.Empty (Application.Current.MainPage.Navigation.ModalStack);
-			form = Detail;
-			Until (() => Picker (form, "Elección").Items.Count == 2);
+			Loaded (Detail);
 		}
 
 		[Fact]

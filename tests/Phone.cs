@@ -124,13 +124,14 @@ namespace quavoRa.Tests
 			return Detail;
 		}
 
-		// Logs in and waits for the form's lists.
-		public static Page OpenForm ()
+		// Waits for the form's lists.
+		public static Page Loaded (Page form)
 		{
-			var form = LogIn ();
 			Until (() => Picker (form, "Elección").Items.Count == 2);
 			return form;
 		}
+
+		public static Page OpenForm () => Loaded (LogIn ());
 
 		// Fills the form: La Paz, the first election, a television medium, a party, a piece and a programme,
 		// with both times stamped.

@@ -12,6 +12,7 @@ var reports = app.Configuration ["reports"] ?? "reports.jsonl";
 var tokens = new ConcurrentDictionary<string, int> ();
 const string NotAUser = "not a user";
 
+bool Issued (string token) => token != null && tokens.ContainsKey (token);
 bool IsRow (string list, string id) => data [list].AsArray ().Any (row => row ["id"].ToString () == id);
 
 app.MapGet ("/API/V1/internet/internet.php", () => "");
@@ -28,10 +29,10 @@ app.MapPost ("/API/V1/login/loginForm.php", async (HttpRequest request) => {
 });
 
 app.MapPost ("/API/V1/login/loginToken.php", async (HttpRequest request) =>
-	tokens.ContainsKey ((await request.ReadFormAsync ()) ["token"].ToString ()) ? "login accepted" : NotAUser);
+	Issued ((await request.ReadFormAsync ()) ["token"]) ? "login accepted" : NotAUser);
 
 app.MapGet ("/API/V1/formulariodatos/formulariodatos.php", (string token) => {
-	if (token == null || !tokens.ContainsKey (token))
+	if (!Issued (token))
 		return Results.Text (NotAUser);
 	var lists = new JsonObject ();
 	foreach (var name in new [] { "departamento", "medio", "partido", "plan de medios", "programa", "eleccion" })
@@ -40,7 +41,7 @@ app.MapGet ("/API/V1/formulariodatos/formulariodatos.php", (string token) => {
 });
 
 app.MapGet ("/API/V1/norma/norma.php", (string token) =>
-	token != null && tokens.ContainsKey (token)
+	Issued (token)
 		? Results.Text (data ["norma"].ToJsonString (), "application/json")
 		: Results.Text (NotAUser));
 
