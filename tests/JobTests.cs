@@ -38,6 +38,10 @@ namespace quavoRa.Tests
 				Assert.Contains ("Error: El nombre de usuario o contraseña son erroneas", Said ());
 				Assert.Same (login, Shown);
 			}
+			MonitoringServer.Stop ();
+			Tap (login, "Iniciar Sesión");
+			Assert.Contains ("Error: El nombre de usuario o contraseña son erroneas", Said ());
+			MonitoringServer.Start ();
 
 			password.Text = MonitoringServer.Password;
 			Tap (login, "Iniciar Sesión");
@@ -138,10 +142,13 @@ namespace quavoRa.Tests
 			Tap (normas, "Enviar");
 			Assert.Equal ("{\"4\":\"Uso de bienes públicos\"}", (string)MonitoringServer.LastReport () ["infraccion"]);
 
+			// a server that no longer knows the session refuses the normas and the report
 			Stamp (form);
-			normas = Next (form);
 			MonitoringServer.Restart ();
 			Said ();
+			Tap (form, "Siguiente");
+			normas = Detail;
+			Until (() => Said ().Contains ("Error: Algo salio mal, verifique la conexion a internet"));
 			Tap (normas, "Enviar");
 			Assert.Contains ("Error: Algo salio mal, intente nuevamente", Said ());
 			Assert.Same (normas, Detail);

@@ -18,6 +18,16 @@ namespace quavoRa
 		{
 		}
 
+		// The reply's JSON, or null when the request failed or the reply is not JSON.
+		static JToken ReplyJson (IRestResponse response)
+		{
+			try {
+				return response.IsSuccessful ? JToken.Parse (response.Content) : null;
+			} catch (JsonReaderException) {
+				return null;
+			}
+		}
+
 		public static async Task<bool> GetNormaList(){
 			var client = new RestClient (URL + "/API/" + APIV + "/norma/norma.php");
 			var request = new RestRequest ();
@@ -35,7 +45,10 @@ namespace quavoRa
 			}
 
 
-			var normaListJson = JArray.Parse(content);
+			var normaListJson = ReplyJson (response) as JArray;
+			if (normaListJson == null) {
+				return false;
+			}
 
 			InfraccionesPage.normaList.Clear ();
 
@@ -64,7 +77,11 @@ namespace quavoRa
 				return false;
 			}
 
-			var listsJson = JObject.Parse (lContent);
+			var listsJson = ReplyJson (lResponse) as JObject;
+			if (listsJson == null || new [] { "departamento", "medio", "partido", "plan de medios", "programa", "eleccion" }
+				.Any (key => listsJson [key] == null)) {
+				return false;
+			}
 			//### parse departamento
 			IList<JToken> departamentoJson = listsJson ["departamento"].Children().ToList();
 			FormPageDetail.departamentoList.Clear ();
@@ -132,7 +149,10 @@ namespace quavoRa
 				return false;
 			}
 
-			var tokenJson = JObject.Parse (content);
+			var tokenJson = ReplyJson (response) as JObject;
+			if (tokenJson == null || tokenJson ["id"] == null || tokenJson ["token"] == null) {
+				return false;
+			}
 
 			Application.Current.Properties ["userId"] = ((Object)tokenJson ["id"]).ToString();
 			Application.Current.Properties ["token"] = ((Object)tokenJson ["token"]).ToString();
@@ -175,7 +195,7 @@ namespace quavoRa
 
 			IRestResponse response = client.Execute (request);
 
-			if (response.ResponseStatus == ResponseStatus.Error) {
+			if (response.ResponseStatus != ResponseStatus.Completed) {
 				return false;
 			}
 
