@@ -154,8 +154,8 @@ namespace quavoRa
 				return false;
 			}
 
-			Application.Current.Properties ["userId"] = ((Object)tokenJson ["id"]).ToString();
-			Application.Current.Properties ["token"] = ((Object)tokenJson ["token"]).ToString();
+			Application.Current.Properties ["userId"] = tokenJson ["id"].ToString();
+			Application.Current.Properties ["token"] = tokenJson ["token"].ToString();
 
 			return true;
 
