@@ -136,7 +136,7 @@ namespace quavoRa
                     };
                     buttonsStack.Children.Add(checkBoxButton);
 
-                    checkBoxButton.Clicked += checkBookControl;
+                    checkBoxButton.Clicked += checkBoxControl;
 
                 }
             }
@@ -146,7 +146,7 @@ namespace quavoRa
             }
         }
 
-        private void checkBookControl(object sender, EventArgs e)
+        private void checkBoxControl(object sender, EventArgs e)
         {
             var buttonCheck = (MyCheckboxButton)sender;
             if (buttonCheck.isPressed == true)

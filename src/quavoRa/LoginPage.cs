@@ -98,7 +98,7 @@ namespace quavoRa
             mainStack.Children.Add(password);
 
             //Login Button
-            var buttonStack = new Button
+            var loginButton = new Button
             {
                 Text = "Iniciar Sesión",
                 TextColor = Color.White,
@@ -110,7 +110,7 @@ namespace quavoRa
                 FontSize = 20,
 
             };
-            mainStack.Children.Add(buttonStack);
+            mainStack.Children.Add(loginButton);
 
             var newAccount = new Button
             {
@@ -151,7 +151,7 @@ namespace quavoRa
 
 
 
-            buttonStack.Clicked += async (sender, e) =>
+            loginButton.Clicked += async (sender, e) =>
             {
                 bool loginCheck;
                 loginCheck = WebApiService.LoginUserForm(email.Text, password.Text);
